@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Bullet : MonoBehaviour {
+	public int power;
+	public int id;
+	public int GetPower(){
+		return power;
+	}
+	public int GetID(){
+		return id;
+	}
+}
