@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class PlayerObject : MonoBehaviour {
+
+    private int health;
+    private string playerName;
+    private string killer;
+    private int weaponID;
+
+    public int GetHealth()
+    {
+        return health;
+    }
+
+    public void SetHeath(int h)
+    {
+        health = h;
+    }
+
+    public void SetName(string name)
+    {
+        playerName = name;
+    }
+
+    public string GetName()
+    {
+        return playerName;
+    }
+
+    public string GetKiller()
+    {
+        return killer;
+    }
+
+    public int GetWeaponID()
+    {
+        return weaponID;
+    }
+}
