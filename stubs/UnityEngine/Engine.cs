@@ -100,8 +100,9 @@ namespace UnityEngine
 
         static void Remove(Object o)
         {
+            if (o.destroyed) return;
             GameObject go = o as GameObject;
-            if (go == null) { Component c = (Component)o; c.destroyed = true; c.gameObject.components.Remove(c); return; }
+            if ((object)go == null) { Component c = (Component)o; c.destroyed = true; c.gameObject.components.Remove(c); return; }
             foreach (Transform child in go.transform.children.ToArray()) Remove(child.gameObject);
             go.destroyed = true;
             foreach (Component c in go.components) c.destroyed = true;
@@ -277,7 +278,12 @@ namespace UnityEngine
         {
             Component c;
             try { c = (Component)Activator.CreateInstance(type, true); }
-            catch (MissingMethodException) { c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type); }
+            catch (MissingMethodException)
+            {
+                // a script without a parameterless constructor is made as Unity makes it: without running one
+                c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+                if (c is Behaviour behaviour) behaviour.enabled = true;
+            }
             c.gameObject = this;
             components.Add(c);
             if (c is MonoBehaviour s && activeInHierarchy) Engine.Wake(this);

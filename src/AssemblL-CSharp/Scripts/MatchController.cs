@@ -50,6 +50,9 @@ public class MatchController : MonoBehaviour
 
     private static Text[] temp = new Text[24];
 
+    private FireButton fireButton;
+    private AngleController angleController;
+
     
     [RPC]
     public void ChangeSkin(int color, int value)
@@ -101,6 +104,8 @@ public class MatchController : MonoBehaviour
             }
         }
 
+        fireButton = GameObject.Find("FireButton").GetComponent<FireButton>();
+        angleController = GameObject.Find("AimStick").GetComponent<AngleController>();
     }
 
     [RPC]
@@ -163,6 +168,14 @@ public class MatchController : MonoBehaviour
                 }
 
             }
+        }
+
+        if (pV.isMine && fireButton.GetFired() && !bMenuController.GetLocked() && (bMenuController.GetSelectedWeapon().GetFireMode() == 2 || fireButton.GetFiredOnce() > 0))
+        {
+            fireButton.SetFiredOnce();
+            bMenuController.FireWeapon();
+            GameObject bullet = PhotonNetwork.Instantiate("Bullet", gun.transform.position, angleController.GetRotation(), 0);
+            bullet.GetComponent<PhotonView>().RPC("SetBullet", PhotonTargets.AllBuffered, bMenuController.GetSelectedWeapon().GetDamage(), bMenuController.GetSelectedWeapon().GetWeaponID());
         }
 
         if (pV.isMine)

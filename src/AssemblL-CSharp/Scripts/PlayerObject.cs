@@ -36,4 +36,15 @@ public class PlayerObject : MonoBehaviour {
     {
         return weaponID;
     }
+
+    void OnTriggerEnter2D(Collider2D coll)
+    {
+        Bullet bullet = coll.gameObject.GetComponent<Bullet>();
+        if (bullet != null && coll.gameObject.GetComponent<BulletTranform>().GetName() != GetComponent<PhotonView>().owner.name)
+        {
+            health -= bullet.GetPower();
+            killer = coll.gameObject.GetComponent<BulletTranform>().GetName();
+            weaponID = bullet.GetID();
+        }
+    }
 }

@@ -50,6 +50,16 @@ public class Weapon {
         return weaponCost;
     }
 
+    public int GetDamage()
+    {
+        return damage;
+    }
+
+    public int GetFireMode()
+    {
+        return fireMode;
+    }
+
     public int GetFireRate()
     {
         return fireRate;

@@ -9,4 +9,9 @@ public class Bullet : MonoBehaviour {
 	public int GetID(){
 		return id;
 	}
+	[RPC]
+	public void SetBullet(int p, int i){
+		power = p;
+		id = i;
+	}
 }
