@@ -42,6 +42,13 @@ public abstract class GameTest
         if (team != null) Do("click " + team);
     }
 
+    // bob, a counter terrorist, is in the room before alice picks the terrorists
+    protected void WithBob()
+    {
+        EnterRoom();
+        Do("remote join bob ct", "click Terrorist");
+    }
+
     protected static GameObject Find(string name) { return Game.Find(name); }
     protected static string Text(string name) { return Find(name).GetComponent<Text>().text; }
     protected static bool Shown(string name) { return Engine.Objects.Any(go => go.name == name && go.activeInHierarchy); }
@@ -54,6 +61,6 @@ public abstract class GameTest
     protected void HitBy(string player, int power, int weapon)
     {
         Do("remote spawn " + player + " Bullet 0 0", "remote rpc " + player + ".Bullet SetBullet " + power + " " + weapon,
-            "send " + Cells()[0].name + " OnTriggerEnter2D " + player + ".Bullet");
+            "send " + Cells()[0].name + " OnTriggerEnter2D " + player + ".Bullet", "wait 0.02");
     }
 }

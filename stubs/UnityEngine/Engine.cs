@@ -63,6 +63,7 @@ namespace UnityEngine
                 if (co.Item1 == null || !co.Item1.gameObject.activeInHierarchy) coroutines.Remove(co);
                 else if (!(co.Item2.Current is WWW w) || w.isDone) Step(co.Item1, co.Item2);
             }
+            foreach (MonoBehaviour s in Running().Where(s => !s.started)) { s.started = true; Send(s, "Start"); }
             Input.EndFrame();
             foreach (Object o in toDestroy.ToArray()) Remove(o);
             toDestroy.Clear();
