@@ -123,7 +123,6 @@ public class MatchTests : GameTest
     {
         WithBob();
         Do("remote spawn bob PlayerObject 0 0", "send PlayerObject(Clone) OnTriggerStay2D bob.PlayerObject", "wait 0.1");
-        Assert.Equal(1, Prop("death") is int d ? d + 1 : 1);
         Assert.Equal(0, Prop("death"));
     }
 
@@ -263,7 +262,6 @@ public class MatchTests : GameTest
     {
         WithBob();
         Assert.Equal("bob is connected", Text("WarningText"));
-        Do("click Score");
         Do("remote leave bob");
         Assert.Equal("bob is disconnected", Text("WarningText"));
         Assert.False(Shown("StartMatch"));
