@@ -44,7 +44,9 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             List<MonoBehaviour> scripts = Running();
             foreach (MonoBehaviour s in scripts.Where(s => !s.started)) { s.started = true; Send(s, "Start"); }
-            Action[] calls = later.ToArray(); later.Clear();
+            // while a scene is being loaded, network callbacks wait for the new scene
+            Action[] calls = levelToLoad == null ? later.ToArray() : new Action[0];
+            later.RemoveRange(0, calls.Length);
             foreach (Action call in calls) Guard(call);
             foreach (MonoBehaviour s in Running()) Send(s, "FixedUpdate");
             foreach (GameObject go in objects.ToArray())
