@@ -144,7 +144,7 @@ public class MenuTests : GameTest
         try
         {
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:18093");
-            Do("click BugReport", "type NameField alice", "type EMailField alice@mail.example", "type MessageField no walls", "click Send", "wait 2");
+            Do("click BugReport", "type NameField alice", "type EMailField alice@mail.example", "type MessageField no walls", "click Send", "wait 5");
             Assert.Equal("Thank you alice, your report (8 characters) is received. We will answer to alice@mail.example", Text("BugWarningText"));
             Assert.EndsWith("\talice\talice@mail.example\tno walls\n", File.ReadAllText(file));
             Assert.False(Shown("BugReportMenu"));

@@ -28,7 +28,7 @@ namespace UnityEngine
 
         public static void Load(string scene)
         {
-            foreach (GameObject go in objects) go.destroyed = true;
+            foreach (Object o in objects.SelectMany(go => go.components.Cast<Object>().Append(go))) o.destroyed = true;
             objects.Clear(); invokes.Clear(); coroutines.Clear();
             loading = true;
             Scenes[scene]();
