@@ -311,7 +311,7 @@ public class Game
                 break;
             case "release":
                 Input.touches.Clear();
-                Pointer<IPointerUpHandler>(Find(w[1]), Vector2Zero, (h, e) => h.OnPointerUp(e));
+                Pointer<IPointerUpHandler>(Find(w[1]), new Vector2(0, 0), (h, e) => h.OnPointerUp(e));
                 break;
             case "send":
                 Collider2D other = w.Length > 3 ? Find(w[3]).GetComponentInChildren<Collider2D>() : null;
@@ -325,8 +325,6 @@ public class Game
         for (int i = 0; i < frames && !Engine.quit; i++) Engine.Frame();
         return output;
     }
-
-    static readonly Vector2 Vector2Zero = new Vector2(0, 0);
 
     static void Remote(string[] w)
     {

@@ -28,8 +28,8 @@ namespace UnityEngine
 
         public static void Load(string scene)
         {
-            foreach (Object o in objects.SelectMany(go => go.components.Cast<Object>().Append(go))) o.destroyed = true;
-            objects.Clear(); invokes.Clear(); coroutines.Clear();
+            foreach (GameObject go in objects.ToArray()) Remove(go);
+            invokes.Clear(); coroutines.Clear();
             loading = true;
             Scenes[scene]();
             loading = false;
@@ -42,8 +42,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.time += Time.deltaTime;
-            List<MonoBehaviour> scripts = Running();
-            foreach (MonoBehaviour s in scripts.Where(s => !s.started)) { s.started = true; Send(s, "Start"); }
+            StartNew();
             // while a scene is being loaded, network callbacks wait for the new scene
             Action[] calls = levelToLoad == null ? later.ToArray() : new Action[0];
             later.RemoveRange(0, calls.Length);
@@ -65,11 +64,17 @@ namespace UnityEngine
                 if (co.Item1 == null || !co.Item1.gameObject.activeInHierarchy) coroutines.Remove(co);
                 else if (!(co.Item2.Current is WWW w) || w.isDone) Step(co.Item1, co.Item2);
             }
-            foreach (MonoBehaviour s in Running().Where(s => !s.started)) { s.started = true; Send(s, "Start"); }
+            StartNew();
             Input.EndFrame();
             foreach (Object o in toDestroy.ToArray()) Remove(o);
             toDestroy.Clear();
             if (levelToLoad != null) { string level = levelToLoad; levelToLoad = null; Load(level); }
+        }
+
+        // Start runs once, before a script's first FixedUpdate or Update
+        static void StartNew()
+        {
+            foreach (MonoBehaviour s in Running().Where(s => !s.started)) { s.started = true; Send(s, "Start"); }
         }
 
         static List<MonoBehaviour> Running()
@@ -129,18 +134,21 @@ namespace UnityEngine
         public static void Broadcast(string method, params object[] args)
         {
             foreach (MonoBehaviour s in objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList())
-                if (Find(s.GetType(), method) != null) Send(s, method, args);
+                Send(s, method, args);
         }
 
+        static Dictionary<Tuple<Type, string>, MethodInfo> methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
+
+        // looked up once per script type and name: messages are sent to every script every frame
         internal static MethodInfo Find(Type type, string method)
         {
-            for (Type t = type; t != null && t != typeof(Component); t = t.BaseType)
-            {
-                MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+            var key = Tuple.Create(type, method);
+            MethodInfo found;
+            if (methods.TryGetValue(key, out found)) return found;
+            for (Type t = type; t != null && t != typeof(Component) && found == null; t = t.BaseType)
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(x => x.Name == method);
-                if (m != null) return m;
-            }
-            return null;
+            return methods[key] = found;
         }
 
         // An exception in a script is logged and the frame goes on, as in Unity.
