@@ -62,6 +62,9 @@ public class BuyTests : GameTest
         Assert.Equal("Weapon7", Gun());
         Assert.Equal("30/90", Text("AmmoText"));
         Assert.False(Shown("BuyMenu"));
+        Canvas<BuyMenuController>().PutMoney(1100);
+        Do("click ShoppingCart", "click Rifles", "click Gun34", "click Buy");
+        Assert.Equal("0 $", Text("MoneyText"));
     }
 
     [Fact]

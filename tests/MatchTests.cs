@@ -21,6 +21,17 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void ARoundStartReachesAPlayerWithoutATeam()
+    {
+        EnterRoom();
+        Do("remote rpc Canvas RestartMatch", "wait 0.9");
+        Assert.Equal("1:59", Text("RoundTimerText"));
+        Do("remote join bob t", "click Terrorist", "remote rpc Canvas StartRoundRPC", "wait 0.9");
+        Assert.Equal("1:59", Text("RoundTimerText"));
+        Assert.Empty(Cells());
+    }
+
+    [Fact]
     public void TheSmallerCounterTeamIsRefusedToo()
     {
         EnterRoom();
@@ -87,7 +98,7 @@ public class MatchTests : GameTest
     [Fact]
     public void SplitHalvesHealthAndSizeAndTheCameraFollowsTheNewCell()
     {
-        EnterRoom("Terrorist");
+        WithBob();
         Do("press SplitButton", "wait 0.5");
         GameObject[] cells = Cells();
         Assert.Equal(2, cells.Length);
@@ -95,6 +106,10 @@ public class MatchTests : GameTest
         Assert.All(cells, c => Assert.True(c.transform.localScale.x < 0.5f));
         Assert.Equal("100", Text("HealthText"));
         Assert.Equal(cells[1].transform.position.x, Find("MapCamera(Clone)").transform.position.x);
+        HitBy("bob", 60, 9);
+        Assert.Equal("50", Text("HealthText"));
+        Assert.Equal(cells[1], Cells().Single());
+        Assert.Equal(0, Prop("death"));
     }
 
     [Fact]

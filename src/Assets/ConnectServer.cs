@@ -309,6 +309,11 @@ public class ConnectServer  : MonoBehaviour {
         }
         if (PhotonNetwork.inRoom)
         {
+            if (pV == null && dividedObject != null)
+            {
+                pV = dividedPV;
+                mController = mControllerDivided;
+            }
             if (pV != null)
             {
                 if (pV.isMine)
@@ -663,6 +668,10 @@ public class ConnectServer  : MonoBehaviour {
 
     public void Spawn()
     {
+        if (PhotonNetwork.player.allProperties["team"].ToString() == "spectator")
+        {
+            return;
+        }
         
         if (dividedObject != null)
         {

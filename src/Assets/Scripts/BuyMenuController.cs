@@ -121,7 +121,7 @@ public class BuyMenuController : MonoBehaviour {
             choosenWeaponIndex = 1;
         }
 
-        return choosenWeapon.GetWeaponID();
+        return choosenWeapon != null ? choosenWeapon.GetWeaponID() : -1;
     }
 
     public void BuyWeapon(Weapon wpToBuy)
@@ -1305,6 +1305,10 @@ public class BuyMenuController : MonoBehaviour {
         {
             money = 16000;
         }
+
+        var tempProps = PhotonNetwork.player.allProperties;
+        tempProps["money"] = money;
+        PhotonNetwork.player.SetCustomProperties(tempProps);
     }
 
     public int GetMoney()
