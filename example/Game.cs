@@ -233,7 +233,7 @@ public class Game
         bullet.AddComponent<PhotonView>();
         bullet.AddComponent<BoxCollider2D>().isTrigger = true;
         bullet.AddComponent<Bullet>();
-        bullet.AddComponent<BulletTranform>().speed = 10;
+        bullet.AddComponent<BulletTransform>().speed = 10;
         Resources.prefabs["Bullet"] = bullet;
     }
 
@@ -250,7 +250,7 @@ public class Game
         controller.gun.AddComponent<SpriteRenderer>();
         controller.gun.transform.localPosition = new Vector3(0.6f, 0, 0);
         controller.weaponImages = weaponImages;
-        cell.AddComponent<FoolowPlayer>();
+        cell.AddComponent<FollowPlayer>();
         GameObject trigger = Obj("Trigger", cell.transform);
         trigger.tag = tag;
         trigger.AddComponent<BoxCollider2D>().isTrigger = true;

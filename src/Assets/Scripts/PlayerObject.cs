@@ -40,10 +40,10 @@ public class PlayerObject : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D coll)
     {
         Bullet bullet = coll.gameObject.GetComponent<Bullet>();
-        if (bullet != null && coll.gameObject.GetComponent<BulletTranform>().GetName() != GetComponent<PhotonView>().owner.name)
+        if (bullet != null && coll.gameObject.GetComponent<BulletTransform>().GetName() != GetComponent<PhotonView>().owner.name)
         {
             health -= bullet.GetPower();
-            killer = coll.gameObject.GetComponent<BulletTranform>().GetName();
+            killer = coll.gameObject.GetComponent<BulletTransform>().GetName();
             weaponID = bullet.GetID();
         }
     }

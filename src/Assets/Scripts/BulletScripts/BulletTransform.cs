@@ -1,5 +1,5 @@
 using UnityEngine;
-public class BulletTranform : MonoBehaviour {
+public class BulletTransform : MonoBehaviour {
 
 
 	public int speed;
@@ -7,7 +7,7 @@ public class BulletTranform : MonoBehaviour {
 	string bulletTeam;
 	private PhotonView photonView;
 	ConnectServer cS = new ConnectServer ();
-	public BulletTranform(string bP, string bT){
+	public BulletTransform(string bP, string bT){
 		bulletPlayer = bP;
 		bulletTeam = bT;
 	}

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class FoolowPlayer : MonoBehaviour {
+public class FollowPlayer : MonoBehaviour {
     public float speed;
 
     private PhotonView pV;
