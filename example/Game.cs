@@ -202,7 +202,7 @@ public class Game
         bug.messageField = Field("MessageField", cs.bugReportMenu.transform);
         Btn("Send", cs.bugReportMenu.transform, bug.SendMessageButton);
         Btn("CloseBugReport", cs.bugReportMenu.transform, bug.CloseBugReport);
-        bug.warninText = Label("BugWarningText", c);
+        bug.warningText = Label("BugWarningText", c);
 
         cs.godCamera = new GameObject("GodCamera");
         cs.godCamera.AddComponent<Camera>();

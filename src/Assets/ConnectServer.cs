@@ -204,9 +204,9 @@ public class ConnectServer  : MonoBehaviour {
             healthText.text = 0 + string.Empty;
         }
         Debug.Log("UI olusmali");
-        GameObject killeUIObject = Instantiate(killUIObject);
-        killeUIObject.transform.parent = killUIPanel.transform;
-        DestroyKillObject dObject = killeUIObject.GetComponent<DestroyKillObject>();
+        GameObject newKillUIObject = Instantiate(killUIObject);
+        newKillUIObject.transform.parent = killUIPanel.transform;
+        DestroyKillObject dObject = newKillUIObject.GetComponent<DestroyKillObject>();
         dObject.SetKillerName(killerName);
         dObject.SetDeadName(deadName);
         Debug.Log(weaponNumber);
@@ -734,7 +734,7 @@ public class ConnectServer  : MonoBehaviour {
         SyncTime();
     }
 
-    public bool GetDestoryBullet()
+    public bool GetDestroyBullet()
     {
         return destroyBullet;
     }

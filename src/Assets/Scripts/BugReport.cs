@@ -6,7 +6,7 @@ public class BugReport : MonoBehaviour {
 	public InputField nameField;
 	public InputField eMailField;
 	public InputField messageField;
-	public Text warninText;
+	public Text warningText;
 	public void CloseBugReport(){
 		this.gameObject.SetActive (false);
 	}
@@ -33,12 +33,12 @@ public class BugReport : MonoBehaviour {
 		AddMessage(nameField.text, eMailField.text, messageField.text);
 	}
 	public void ShowMessage(string messageText){
-		warninText.enabled = true;
-		warninText.text = messageText;
+		warningText.enabled = true;
+		warningText.text = messageText;
 		Invoke("CloseMessage",4f);
 	}
 
 	public void CloseMessage(){
-		warninText.enabled = false;
+		warningText.enabled = false;
 	}
 }

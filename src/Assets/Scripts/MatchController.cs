@@ -271,7 +271,7 @@ public class MatchController : MonoBehaviour
         {
             health = 200;
         }
-        playerValues.SetHeath(health);
+        playerValues.SetHealth(health);
 
 
     }

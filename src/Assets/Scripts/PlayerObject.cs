@@ -12,7 +12,7 @@ public class PlayerObject : MonoBehaviour {
         return health;
     }
 
-    public void SetHeath(int h)
+    public void SetHealth(int h)
     {
         health = h;
     }

@@ -20,7 +20,7 @@ public class BulletTransform : MonoBehaviour {
 	}
 	void Update () {
 		transform.Translate (Vector3.right * speed * Time.deltaTime);
-		if (cS.GetDestoryBullet () && photonView.isMine) {
+		if (cS.GetDestroyBullet () && photonView.isMine) {
 			PhotonNetwork.Destroy (photonView.gameObject);
 		}
 	}
