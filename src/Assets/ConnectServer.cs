@@ -337,7 +337,7 @@ public class ConnectServer  : MonoBehaviour {
 
                                 dividedObject.transform.Translate(Vector3.right * 0.5f);
 
-                                dividedObject.transform.localScale = new Vector3(0, 0, 0);
+                                dividedObject.transform.localScale = Vector3.zero;
 
                                 mControllerDivided = dividedObject.GetComponent<MatchController>();
 

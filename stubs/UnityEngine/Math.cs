@@ -19,6 +19,7 @@ namespace UnityEngine
         public float x, y, z;
         public Vector3(float x, float y) : this(x, y, 0) { }
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
@@ -58,6 +59,7 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Rad2Deg = 57.29578f;
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Clamp(int value, int min, int max) { return Math.Min(Math.Max(value, min), max); }
         public static float Clamp(float value, float min, float max) { return Math.Min(Math.Max(value, min), max); }

@@ -21,8 +21,7 @@ public class BugReport : MonoBehaviour {
 	public IEnumerator SendBugReportFunc(WWW w){
 		yield return w;
 		if (w.error == null) {
-			string temp = w.text;
-			ShowMessage (temp);
+			ShowMessage (w.text);
 			this.gameObject.SetActive (false);
 		} else {
 			ShowMessage ("Error: " + w.error);

@@ -17,12 +17,11 @@ public class AngleController : MonoBehaviour {
 				touchPosition = Input.GetTouch (i).position;
 				float angle;
 				Vector3 direction;
-				Vector3 objectPos = new Vector3 (0, 0, -1);
 				touchPosition.z = transform.position.z;
 				direction = touchPosition - transform.position;
 				angle = Mathf.Atan2 (direction.y, direction.x);
-				transform.rotation = Quaternion.Euler (0, 0, angle * 57.29578f - 90);
-				myRotation = Quaternion.Euler (0, 0, angle * 57.29578f);
+				transform.rotation = Quaternion.Euler (0, 0, angle * Mathf.Rad2Deg - 90);
+				myRotation = Quaternion.Euler (0, 0, angle * Mathf.Rad2Deg);
 			}
 		}
 	}
